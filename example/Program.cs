@@ -52,7 +52,6 @@ public static class Program
         Thread.Sleep((int)(screen.timeBonus.duration * 1000) + 300);
         Energy.Value = int.MaxValue;
         Scenes.Print(screen.missions.gameObject);
-        Console.WriteLine("Energy fill: " + screen.energy.progress.fillAmount);
 
         Console.WriteLine("== Statistics");
         var statistics = Scenes.Statistics();
@@ -61,6 +60,7 @@ public static class Program
 
         Console.WriteLine("== Shop");
         var ads = Scenes.Shop();
+        UnityIAP.onPurchaseEnd.AddListener(() => Console.WriteLine("Purchase ended, in progress: " + UnityIAP.m_PurchaseInProgress));
         UnityIAP.BuyProduct("unlimited_energy");
         ads.ShowRewarded(() => Console.WriteLine("Rewarded ad: reward given"),
             () => Console.WriteLine("Rewarded ad: no reward"));
