@@ -125,7 +125,7 @@ public class Championship : MonoBehaviour
             }
             else
             {
-                var pairs = playoff[currentStage - 1];
+                var pairs = GetPairs();
                 for (int i = 0; i < pairs.Count; i += 2)
                 {
                     next.Add(pairs[i].win > pairs[i + 1].win ? pairs[i] : pairs[i + 1]);
