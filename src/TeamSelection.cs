@@ -107,7 +107,7 @@ public class TeamSelection : MonoBehaviour
             currentTeam = GetTeam(teamName);
         }
 
-        return hasTeamKey;
+        return hasTeamKey && currentTeam != null;
     }
 
     private Team GetTeam(string teamName)

@@ -279,7 +279,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b;
+        public float b;
 
         public static Color blue { get { return new Color { b = 1f }; } }
         public static Color black { get { return new Color(); } }

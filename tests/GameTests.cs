@@ -41,6 +41,8 @@ public class GameTests
         Assert.Equal(names[1], selection.teamName.text);
         Assert.Same(TeamSelection.currentTeam.tShirt, selection.tShirt.mainTexture);
         Assert.Equal("2/32", Scenes.Menu().selection.teamNumber.text);
+        PlayerPrefs.SetString("PlayerTeam", "");
+        Assert.Equal("1/32", Scenes.Menu().selection.teamNumber.text);
     }
 
     [Fact]
