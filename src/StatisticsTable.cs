@@ -38,14 +38,14 @@ public class StatisticsTable : MonoBehaviour
             team.TotalHits += t.TotalHits;
         }
 
-        CreateTeamColumn().DisplayStatisctics(team);
+        CreateTeamColumn().DisplayStatistics(team);
 
         teams.Sort(new TopTeam());
 
         for (int i = 0; i < maxTeamsCount; i++)
         {
             if (teams[i].TotalChampionships == 0) break;
-            CreateTeamColumn().DisplayStatisctics(teams[i]);
+            CreateTeamColumn().DisplayStatistics(teams[i]);
         }
     }
 

@@ -13,7 +13,7 @@ public class TeamStatistics : MonoBehaviour
     public Text totalGoals;
     public Text totalHits;
 
-    public void DisplayStatisctics(Team team)
+    public void DisplayStatistics(Team team)
     {
         if (shortName != null)
         {
